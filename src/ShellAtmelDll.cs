@@ -1,0 +1,124 @@
+public partial class ShellAtmelDll : System.IDisposable
+{
+	public byte[] bufferBytes;
+
+	public byte[] bufferBytesPK;
+
+	public byte[] bufferBytesMTK;
+
+	public byte[] bufferBytesKey;
+
+	private unsafe CFCPipeUSB* m_pUSBLibrary;
+
+	private static int mtkPlus = 66;
+
+	public ushort sizeTransfer;
+
+	public string nameDevice;
+
+	public uint writtenBytes;
+
+	public short countCycle_;
+
+	public ushort sizePK;
+
+	public ushort sizeMTK;
+
+	public ushort sizeKey;
+
+	private unsafe sbyte* nameDeviceStels;
+
+	private unsafe void ReleaseResources()
+	{
+		if (bufferBytes != null)
+		{
+			bufferBytes = null;
+		}
+		if (bufferBytesPK != null)
+		{
+			bufferBytesPK = null;
+		}
+		if (bufferBytesMTK != null)
+		{
+			bufferBytesMTK = null;
+		}
+		if (bufferBytesKey != null)
+		{
+			bufferBytesKey = null;
+		}
+		if (m_pUSBLibrary != null)
+		{
+			// The pointer is nulled after deletion so a repeated Dispose does not delete the
+			// native link twice.
+			Module1.delete(m_pUSBLibrary);
+			m_pUSBLibrary = null;
+		}
+	}
+
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	public unsafe bool OpenPipe_()
+	{
+		// Zero from the native call means the pipe opened.
+		if (Module1.di(m_pUSBLibrary, nameDeviceStels) == 0)
+		{
+			return true;
+		}
+		return false;
+	}
+
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	public unsafe bool ClosePipe_()
+	{
+		return Module1.dh(m_pUSBLibrary) == 0;
+	}
+
+	/// <summary>
+	/// Reads PK, then MTK, then Key, and returns the first nonzero code, skipping the later reads.
+	/// Zero means all three succeeded.
+	/// </summary>
+	public ushort ReadAllConfDev_()
+	{
+		ushort num = ReadOnlyPK_();
+		ushort result;
+		if (num != 0)
+		{
+			result = num;
+		}
+		else
+		{
+			num = ReadOnlyMTK_();
+			if (num != 0)
+			{
+				result = num;
+			}
+			else
+			{
+				num = ReadOnlyKey_();
+				if (num != 0)
+				{
+					result = num;
+				}
+				else
+				{
+					result = 0;
+				}
+			}
+		}
+		return result;
+	}
+
+	protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool t)
+	{
+		// Resources are released only when called with true.
+		if (t)
+		{
+			ReleaseResources();
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+	}
+}
