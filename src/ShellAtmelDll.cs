@@ -121,4 +121,32 @@ public partial class ShellAtmelDll : System.IDisposable
 		Dispose(true);
 		System.GC.SuppressFinalize(this);
 	}
+
+	public unsafe ShellAtmelDll(string name)
+	{
+		nameDevice = name;
+		nameDeviceStels = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(name);
+		m_pUSBLibrary = Module1.@new();
+	}
+
+	public ushort ReadOnlyPK_()
+	{
+		return ReadBlock(ref bufferBytesPK, sizePK);
+	}
+
+	public ushort ReadOnlyMTK_()
+	{
+		return ReadBlock(ref bufferBytesMTK, sizeMTK);
+	}
+
+	public ushort ReadOnlyKey_()
+	{
+		return ReadBlock(ref bufferBytesKey, sizeKey);
+	}
+
+	private unsafe ushort ReadBlock(ref byte[] buffer, ushort size)
+	{
+		buffer = new byte[size];
+		return (ushort)Module1.read(m_pUSBLibrary, buffer);
+	}
 }
