@@ -55,7 +55,6 @@ public partial class ShellAtmelDll : System.IDisposable
 		}
 	}
 
-	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	public unsafe bool OpenPipe_()
 	{
 		// Zero from the native call means the pipe opened.
@@ -66,7 +65,6 @@ public partial class ShellAtmelDll : System.IDisposable
 		return false;
 	}
 
-	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	public unsafe bool ClosePipe_()
 	{
 		return Module1.dh(m_pUSBLibrary) == 0;
@@ -107,7 +105,7 @@ public partial class ShellAtmelDll : System.IDisposable
 		return result;
 	}
 
-	protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool t)
+	protected virtual void Dispose(bool t)
 	{
 		// Resources are released only when called with true.
 		if (t)
