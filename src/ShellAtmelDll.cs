@@ -105,10 +105,10 @@ public partial class ShellAtmelDll : System.IDisposable
 		return result;
 	}
 
-	protected virtual void Dispose(bool t)
+	protected virtual void Dispose(bool disposing)
 	{
 		// Resources are released only when called with true.
-		if (t)
+		if (disposing)
 		{
 			ReleaseResources();
 		}
