@@ -77,32 +77,30 @@ public partial class ShellAtmelDll : System.IDisposable
 	public ushort ReadAllConfDev_()
 	{
 		ushort num = ReadOnlyPK_();
-		ushort result;
 		if (num != 0)
 		{
-			result = num;
+			return num;
 		}
 		else
 		{
 			num = ReadOnlyMTK_();
 			if (num != 0)
 			{
-				result = num;
+				return num;
 			}
 			else
 			{
 				num = ReadOnlyKey_();
 				if (num != 0)
 				{
-					result = num;
+					return num;
 				}
 				else
 				{
-					result = 0;
+					return 0;
 				}
 			}
 		}
-		return result;
 	}
 
 	protected virtual void Dispose(bool disposing)
