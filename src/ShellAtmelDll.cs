@@ -76,24 +76,24 @@ public partial class ShellAtmelDll : System.IDisposable
 	/// </summary>
 	public ushort ReadAllConfDev_()
 	{
-		ushort num = ReadOnlyPK_();
-		if (num != 0)
+		ushort code = ReadOnlyPK_();
+		if (code != 0)
 		{
-			return num;
+			return code;
 		}
 		else
 		{
-			num = ReadOnlyMTK_();
-			if (num != 0)
+			code = ReadOnlyMTK_();
+			if (code != 0)
 			{
-				return num;
+				return code;
 			}
 			else
 			{
-				num = ReadOnlyKey_();
-				if (num != 0)
+				code = ReadOnlyKey_();
+				if (code != 0)
 				{
-					return num;
+					return code;
 				}
 				else
 				{
