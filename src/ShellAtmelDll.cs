@@ -58,7 +58,7 @@ public partial class ShellAtmelDll : System.IDisposable
 	public unsafe bool OpenPipe_()
 	{
 		// Zero from the native call means the pipe opened.
-		if (Module1.di(m_pUSBLibrary, nameDeviceStels) == 0)
+		if (Module1.open(m_pUSBLibrary, nameDeviceStels) == 0)
 		{
 			return true;
 		}
@@ -67,7 +67,7 @@ public partial class ShellAtmelDll : System.IDisposable
 
 	public unsafe bool ClosePipe_()
 	{
-		return Module1.dh(m_pUSBLibrary) == 0;
+		return Module1.close(m_pUSBLibrary) == 0;
 	}
 
 	/// <summary>

@@ -15,11 +15,11 @@ public static unsafe class Module1
 
 	public static void delete(CFCPipeUSB* link)
 	{
-		dh(link);
+		close(link);
 		System.Runtime.InteropServices.NativeMemory.Free(link);
 	}
 
-	public static int di(CFCPipeUSB* link, sbyte* name)
+	public static int open(CFCPipeUSB* link, sbyte* name)
 	{
 		string path = new string(name);
 		if (!File.Exists(path))
@@ -30,7 +30,7 @@ public static unsafe class Module1
 		return 0;
 	}
 
-	public static int dh(CFCPipeUSB* link)
+	public static int close(CFCPipeUSB* link)
 	{
 		if (!files.Remove((nint)link, out FileStream file))
 		{
